@@ -1,0 +1,8 @@
+namespace VehicleDynamics
+{
+    public enum GearboxAutomaticGear
+    {
+        D,
+        R
+    }
+}

@@ -1,0 +1,7 @@
+namespace TellaDor.SimulatorModes
+{
+    public interface ISimulatorModes
+    {
+        bool IsInstructorMode();
+    }
+}

@@ -1,0 +1,9 @@
+using VehicleDynamics.ComponentBasedModel;
+
+namespace TellaDor.Vehicles
+{
+    public interface IUserVehicle
+    {
+        VehicleDynamicsController Dynamics { get; }
+    }
+}

@@ -1,0 +1,7 @@
+public static class ObjectUtil
+{
+    public static bool IsNotNull(object obj)
+    {
+        return obj != null;
+    }
+}

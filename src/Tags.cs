@@ -1,0 +1,7 @@
+public enum Tags
+{
+    Ground,
+    Furniture,
+    Box,
+    Can
+}

@@ -1,0 +1,7 @@
+public static class VPP_MappingManager
+{
+    public enum EnumAction
+    {
+        Action18
+    }
+}
