@@ -68,6 +68,11 @@ public class ForkPalletController : MonoBehaviour
         {
             OnDamagedLoad?.Invoke();
         }
+
+        if (collisionNormal != Vector3.zero)
+        {
+            StartCoroutine(DelayedStopMovement(collision));
+        }
     }
 
     private void HandleOnPalletNoHitOnGroundOrFurniture(Collision collision)

@@ -17,8 +17,6 @@ public class PalletController : MonoBehaviour
             return;
         }
 
-        // Enter searches parents for the tag, but exit checks only the object itself, so a tag on
-        // a parent alone never fires the exit.
         MultiTag multiTag = collision.gameObject.GetComponentInParent<MultiTag>();
         if (multiTag != null)
         {
@@ -36,7 +34,7 @@ public class PalletController : MonoBehaviour
             return;
         }
 
-        MultiTag multiTag = collision.gameObject.GetComponent<MultiTag>();
+        MultiTag multiTag = collision.gameObject.GetComponentInParent<MultiTag>();
         if (multiTag != null)
         {
             if (MultiTagUtils.HasTag(multiTag.gameObject, Tags.Furniture) || MultiTagUtils.HasTag(multiTag.gameObject, Tags.Ground))
