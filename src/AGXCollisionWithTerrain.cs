@@ -8,7 +8,7 @@ using UnityEngine;
 public class AGXCollisionWithTerrain : MonoBehaviour
 {
     // True while an object touches the terrain at two or more points.
-    public bool inContact;
+    public bool inContact => contactsByObject.Values.Any(count => count >= 2);
 
     private Dictionary<GameObject, int> contactsByObject = new Dictionary<GameObject, int>();
 
@@ -20,17 +20,10 @@ public class AGXCollisionWithTerrain : MonoBehaviour
     private void OnCollisionEnter(Collision collision)
     {
         contactsByObject[collision.gameObject] = collision.contacts.Length;
-        UpdateContact();
     }
 
     private void OnCollisionExit(Collision collision)
     {
         contactsByObject.Remove(collision.gameObject);
-        UpdateContact();
-    }
-
-    private void UpdateContact()
-    {
-        inContact = contactsByObject.Values.Any(count => count >= 2);
     }
 }
