@@ -51,9 +51,10 @@ public class CargoAndRetarder : MonoBehaviour
 
 		foreach (IUserVehicle vehicle in vs)
         {
-			cargo = vehicle.Dynamics.GetInteriorComponent<ICargo>();
-            if (cargo != null)
+			ICargo vehicleCargo = vehicle.Dynamics.GetInteriorComponent<ICargo>();
+            if (vehicleCargo != null)
             {
+				cargo = vehicleCargo;
 				break;
             }
         }

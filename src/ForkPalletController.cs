@@ -51,14 +51,17 @@ public class ForkPalletController : MonoBehaviour
         Vector3 collisionNormal = Vector3.zero;
 
         // Enter looks only on the hit collider itself, while exit searches parents.
-        currentPalletController = collision.collider.GetComponent<PalletController>();
+        PalletController palletController = collision.collider.GetComponent<PalletController>();
 
-        if (currentPalletController != null)
+        if (palletController != null)
         {
+            currentPalletController = palletController;
             OnPalletIn?.Invoke(currentPalletController.gameObject);
 
-            // Each entry adds handlers again, so repeated entries stack duplicate subscriptions.
+            // Removed first, so repeated entries keep a single subscription each.
+            currentPalletController.OnPalletHitOnGroundOrFurniture -= HandleOnPalletHitOnGroundOrFurniture;
             currentPalletController.OnPalletHitOnGroundOrFurniture += HandleOnPalletHitOnGroundOrFurniture;
+            currentPalletController.OnPalletNoHitOnGroundOrFurniture -= HandleOnPalletNoHitOnGroundOrFurniture;
             currentPalletController.OnPalletNoHitOnGroundOrFurniture += HandleOnPalletNoHitOnGroundOrFurniture;
 
             return;

@@ -61,7 +61,10 @@ public class LiftTurtleMode : MonoBehaviour
         public void FinalizeInScene()
     {
         // Must match the subscriptions in Start so the handlers stop touching the engine.
-        inputService.UnsubscribeButtonPressed(TurtleActive, VPP_MappingManager.EnumAction.Action18);
-        inputService.UnsubscribeButtonReleased(TurtleInactive, VPP_MappingManager.EnumAction.Action18);
+        if (ObjectUtil.IsNotNull(inputService))
+        {
+            inputService.UnsubscribeButtonPressed(TurtleActive, VPP_MappingManager.EnumAction.Action18);
+            inputService.UnsubscribeButtonReleased(TurtleInactive, VPP_MappingManager.EnumAction.Action18);
+        }
     }
 }

@@ -1,6 +1,11 @@
+using System.Reflection;
+using TellaDor.SimulatorModes;
 using UnityEngine;
 using VehicleDynamics;
+using VehicleDynamics.ComponentBasedModel;
+using VehiclePhysics;
 using Xunit;
+using Zenject;
 
 // The gizmo test reads the console, so the tests run one at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -93,6 +98,29 @@ public class JobTests
         Assert.Equal(1000, scene.retarder.MaxTorque, 0.01);
     }
 
+    [Fact]
+    public void CargoOnALoaderOutsideTheVehiclesScalesTheMainRetarder()
+    {
+        VehicleService vehicles = new VehicleService();
+        DiContainer container = new DiContainer();
+        container.BindInstance<IVehicleService>(vehicles);
+        container.BindInstance<ISimulatorModes>(new SimulatorMode());
+        GameObject loader = new GameObject("Loader");
+        typeof(CargoManager).GetField("capacity", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(loader.AddComponent<CargoManager>(), 20000f);
+        loader.GetComponent<CargoManager>().Payload = 10000;
+        container.Inject(loader.AddComponent<CargoAndRetarder>());
+        GameObject truck = new GameObject("Truck");
+        container.Inject(truck.AddComponent<VehicleDynamicsController>());
+        VPVehicleController vehicle = truck.AddComponent<VPVehicleController>();
+        Retarder retarder = truck.AddComponent<Retarder>();
+        retarder.MaxTorque = 1000;
+
+        truck.SendMessage("Start");
+
+        Assert.Equal(900, retarder.MaxTorque, 0.01);
+        Assert.Equal(0.825f, vehicle.tireFrictionMultiplier, 0.001);
+    }
+
     [Theory]
     [InlineData(true, 10000)]
     [InlineData(false, 0)]
@@ -125,12 +153,17 @@ public class JobTests
     public void PalletOnTheForksReportsLiftAndHit()
     {
         scene.Start();
+        // A second fork collider enters the same pallet.
+        scene.Touch("OnCollisionEnter", scene.forks, scene.pallet, Vector3.right);
         scene.Touch("OnCollisionEnter", scene.forks, scene.pallet, Vector3.right);
         scene.Touch("OnCollisionExit", scene.pallet, scene.floor);
         scene.Touch("OnCollisionEnter", scene.pallet, scene.floor, Vector3.right);
+        // The forks graze the floor while the pallet is on them.
+        scene.Touch("OnCollisionEnter", scene.forks, scene.floor);
         scene.Touch("OnCollisionExit", scene.forks, scene.pallet);
+        scene.Touch("OnCollisionExit", scene.pallet, scene.floor);
 
-        Assert.Equal(new[] { "OnPalletIn Pallet", "OnStopMovement FloorMesh (0.00, 0.00, 0.00)", "OnDamagedLoad", "OnPalletOut" }, scene.forkEvents);
+        Assert.Equal(new[] { "OnPalletIn Pallet", "OnPalletIn Pallet", "OnStopMovement FloorMesh (0.00, 0.00, 0.00)", "OnDamagedLoad", "OnPalletOut" }, scene.forkEvents);
     }
 
     [Fact]
