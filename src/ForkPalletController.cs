@@ -130,7 +130,6 @@ public class ForkPalletController : MonoBehaviour
                 for (int i = 0; i < collision.contacts.Length && !CollisionWithDamagedLoad; CollisionWithDamagedLoad = true, i++)
                 {
                     ContactPoint contactPoint = collision.contacts[i];
-                    float separation = contactPoint.separation;
                     collisionNormal = contactPoint.normal.normalized;
                     colliderList.Add(collision.gameObject);
                 }

@@ -282,7 +282,6 @@ namespace UnityEngine
     public struct ContactPoint
     {
         public Vector3 normal;
-        public float separation;
     }
 
     public class Collision
