@@ -190,7 +190,7 @@ public class Scene
     }
 
     // Sets a serialized field, as the scene file would.
-    private static T Set<T>(T component, string field, object value)
+    public static T Set<T>(T component, string field, object value)
     {
         typeof(T).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(component, value);
         return component;

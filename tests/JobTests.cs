@@ -1,4 +1,3 @@
-using System.Reflection;
 using TellaDor.SimulatorModes;
 using UnityEngine;
 using VehicleDynamics;
@@ -106,8 +105,7 @@ public class JobTests
         container.BindInstance<IVehicleService>(vehicles);
         container.BindInstance<ISimulatorModes>(new SimulatorMode());
         GameObject loader = new GameObject("Loader");
-        typeof(CargoManager).GetField("capacity", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(loader.AddComponent<CargoManager>(), 20000f);
-        loader.GetComponent<CargoManager>().Payload = 10000;
+        Scene.Set(loader.AddComponent<CargoManager>(), "capacity", 20000f).Payload = 10000;
         container.Inject(loader.AddComponent<CargoAndRetarder>());
         GameObject truck = new GameObject("Truck");
         container.Inject(truck.AddComponent<VehicleDynamicsController>());
